@@ -1,0 +1,3 @@
+namespace EvreTix.Common
+{
+}
