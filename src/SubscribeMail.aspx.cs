@@ -21,7 +21,7 @@ public partial class QMail_SubscribeMail : System.Web.UI.Page
     string url = "";
     protected void Page_Load(object sender, EventArgs e)
     {
-        url = Request.ServerVariables["http_referer"];
+        url = HttpUtility.JavaScriptStringEncode(Request.ServerVariables["http_referer"]);
         if (!IsPostBack)
             if (Request.Form["up"] == "true")
             {
@@ -49,7 +49,7 @@ public partial class QMail_SubscribeMail : System.Web.UI.Page
         if (flag)
         {
             string fromMailBody = SiteConfig.QMail.RegValidateContext.Replace(" ", "&nbsp;");
-            string MailContext = fromMailBody.Replace("{Url}", "<a href='" + SiteConfig.SiteInfo.SiteUrl + "/QMail/MailTo.aspx?Mail=" + Request.Form["email"] + "'>" + SiteConfig.SiteInfo.SiteUrl + "/QMail/MailTo.aspx?Mail=" + Request.Form["email"].Trim() + "</a>").Replace("{UserName}", UserName).Replace("\n", "<br/>");
+            string MailContext = fromMailBody.Replace("{Url}", "<a href='" + SiteConfig.SiteInfo.SiteUrl + "/QMail/MailTo.aspx?Mail=" + HttpUtility.UrlEncode(Request.Form["email"]) + "'>" + SiteConfig.SiteInfo.SiteUrl + "/QMail/MailTo.aspx?Mail=" + Request.Form["email"].Trim() + "</a>").Replace("{UserName}", UserName).Replace("\n", "<br/>");
             MailContext = MailContext.Replace("<a$", "<a ");
             string StrBody = "<html>\n<title>标题</title>\n<body>\n<TABLE border=0 width='95%' align=center>\n<TBODY>\n<TR>\n<TD valign=middle align=top>\n内容\n<center><font color=red>签名</font>\n</TD></TR></TBODY></TABLE><br><hr width=95% size=1>\n</body>\n</html>";
             bool isok = SendMail(Request.Form["email"], SiteConfig.MailConfig.MailFrom, SiteConfig.QMail.RegValidateTitle, StrBody.Replace("内容", MailContext).Replace("标题", SiteConfig.QMail.RegValidateTitle).Replace("签名", SiteConfig.SiteInfo.SiteName), SiteConfig.MailConfig.MailServerUserName, SiteConfig.MailConfig.MailServerPassWord, SiteConfig.MailConfig.MailServer);

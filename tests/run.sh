@@ -16,22 +16,22 @@ check() { if [ "$2" = 0 ]; then echo "PASS $1"; pass=$((pass + 1)); else echo "F
 page=$(curl -s $U/SubscribeMail.aspx)
 vs=$(grep -o '__VIEWSTATE" value="[^"]*' <<< "$page" | cut -d'"' -f3)
 ev=$(grep -o '__EVENTVALIDATION" value="[^"]*' <<< "$page" | cut -d'"' -f3)
-out=$(curl -s $U/SubscribeMail.aspx --data-urlencode "__VIEWSTATE=$vs" --data-urlencode "__EVENTVALIDATION=$ev" --data-urlencode Button1=订阅 -d email=Ann.Lee@Example.COM)
-body=$(sed '1,/^\r\?$/d' $(grep -l 'To: Ann.Lee@Example.COM' mail/new/*) | base64 -d)
-[[ $out == *邮件已成功发送* && $body == *"/QMail/MailTo.aspx?Mail=Ann.Lee@Example.COM"* && $body == *朋友* &&
-    $(sqlite3 $DB "select Email, Postfix, State from MailManage") == "ann.lee@example.com|Example.COM|0" ]]
+out=$(curl -s $U/SubscribeMail.aspx --data-urlencode "__VIEWSTATE=$vs" --data-urlencode "__EVENTVALIDATION=$ev" --data-urlencode Button1=订阅 --data-urlencode email=Ann.Lee+news@Example.COM)
+body=$(sed '1,/^\r\?$/d' $(grep -l 'To: Ann.Lee+news@Example.COM' mail/new/*) | base64 -d)
+[[ $out == *邮件已成功发送* && $body == *"/QMail/MailTo.aspx?Mail=Ann.Lee%2bnews%40Example.COM"* && $body == *朋友* &&
+    $(sqlite3 $DB "select Email, Postfix, State from MailManage") == "ann.lee+news@example.com|Example.COM|0" ]]
 check "1 subscribe through Button1" $?
 
-a=$(curl -s "$U/SubscribeMail.aspx?type=News" -d email=bob@example.org -d up=true)
+a=$(curl -s -e "http://127.0.0.1:8080/?q=it's" "$U/SubscribeMail.aspx?type=News" -d email=bob@example.org -d up=true)
 b=$(curl -s "$U/SubscribeMail.aspx?type=News" -d email=bob@example.org -d up=true)
-[[ $a == *成功发送* && $b == *已存在* && $(sqlite3 $DB "select SubscribeToType, count(*) from MailManage where Email='bob@example.org'") == "News|1" ]]
+[[ $a == *成功发送*"href='http://127.0.0.1:8080/?q=it\u0027s'"* && $b == *已存在* && $(sqlite3 $DB "select SubscribeToType, count(*) from MailManage where Email='bob@example.org'") == "News|1" ]]
 check "2 subscribe from another page, then the same again" $?
 
 link=$(grep -o "http://[^']*" <<< "$body" | head -1)
 a=$(curl -s "$link")
 b=$(curl -s "$link")
 [[ $a == *验证成功* && $b == *无需再次验证* && $(curl -s $U/MailTo.aspx) == *验证失败* &&
-    $(sqlite3 $DB "select State from MailManage where Email='ann.lee@example.com'") == 1 ]]
+    $(sqlite3 $DB "select State from MailManage where Email='ann.lee+news@example.com'") == 1 ]]
 check "3 confirm from the mail's link, again, and with no Mail" $?
 
 kill $smtp; wait $smtp
