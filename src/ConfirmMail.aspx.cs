@@ -13,7 +13,7 @@ using EvreTix.SQLDAL;
 
 public partial class QMail_MailTo : System.Web.UI.Page
 {
-    B_User bull = new B_User();
+    B_User buser = new B_User();
     B_MailManage bmm = new B_MailManage();
     protected void Page_Load(object sender, EventArgs e)
     {

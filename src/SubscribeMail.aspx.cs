@@ -15,7 +15,7 @@ using System.Text;
 
 public partial class QMail_SubscribeMail : System.Web.UI.Page
 {
-    B_User bull = new B_User();
+    B_User buser = new B_User();
     B_MailManage bmm = new B_MailManage();
     M_MailManage mm = new M_MailManage();
     string url = "";
@@ -34,7 +34,7 @@ public partial class QMail_SubscribeMail : System.Web.UI.Page
     }
     public void actions()
     {
-        M_UserInfo mu = bull.GetLogin();
+        M_UserInfo mu = buser.GetLogin();
         string UserName = "朋友";
         if (!string.IsNullOrEmpty(mu.UserName))
         {
@@ -86,12 +86,12 @@ public partial class QMail_SubscribeMail : System.Web.UI.Page
         mymessage.BodyEncoding = System.Text.Encoding.UTF8;
         mymessage.IsBodyHtml = true;
         mymessage.Priority = System.Net.Mail.MailPriority.Normal;
-        SmtpClient smetobj = new SmtpClient();
-        smetobj.Credentials = new System.Net.NetworkCredential(FromMailUn, FromMailpwd);
-        smetobj.Host = Smtp;
+        SmtpClient smtpClient = new SmtpClient();
+        smtpClient.Credentials = new System.Net.NetworkCredential(FromMailUn, FromMailpwd);
+        smtpClient.Host = Smtp;
         try
         {
-            smetobj.Send(mymessage);
+            smtpClient.Send(mymessage);
             return true;
         }
         catch (SmtpException)
