@@ -20,7 +20,7 @@ public partial class QMail_MailTo : System.Web.UI.Page
         string str = "";
         if (Request.QueryString["Mail"] != null)
         {
-            M_MailManage mm = bmm.ConfirmEmail(Request.QueryString["Mail"].ToString());
+            M_MailManage mm = bmm.ConfirmEmail(Request.QueryString["Mail"]);
             if (mm != null)
             {
                 mm.State = true;

@@ -43,7 +43,7 @@ public partial class QMail_SubscribeMail : System.Web.UI.Page
         string FromType = "";
         if (Request.QueryString["type"] != null)
         {
-            FromType = Request.QueryString["type"].ToString();
+            FromType = Request.QueryString["type"];
         }
         bool flag = bmm.SelectByEmail(Request.Form["email"], "", FromType);
         if (flag)
